@@ -353,6 +353,7 @@ namespace tFxPet2
             this.phone1_box.Name = "phone1_box";
             this.phone1_box.Size = new System.Drawing.Size(120, 31);
             this.phone1_box.TabIndex = 47;
+            this.phone1_box.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.phone1_box_KeyPress_1);
             // 
             // phone0_box
             // 
@@ -363,6 +364,7 @@ namespace tFxPet2
             this.phone0_box.Name = "phone0_box";
             this.phone0_box.Size = new System.Drawing.Size(120, 31);
             this.phone0_box.TabIndex = 46;
+            this.phone0_box.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.phone0_box_KeyPress);
             // 
             // phoneHeader2
             // 

@@ -915,7 +915,7 @@ namespace tFxPet2
 
             
             if (!backgroundWorker1.IsBusy) backgroundWorker1.RunWorkerAsync();
-            COMPortInfo.GetCOMPortsInfo();
+            RTComm.getPorts();
             try
             {
                
