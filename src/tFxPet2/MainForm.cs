@@ -212,6 +212,12 @@ namespace tFxPet2
         {
 	        string[] arr;
 	        arr = RTComm.getSerialPorts();
+            // The checked port stays checked when the menu is rebuilt.
+            string puertoMarcado = "";
+            foreach (ToolStripMenuItem m in configurationToolStripMenuItem.DropDownItems)
+            {
+                if (m.CheckState == CheckState.Checked) puertoMarcado = m.Tag.ToString();
+            }
             // añadimos el conmutador de puerto de modo automático
             configurationToolStripMenuItem.DropDownItems.Clear();
             ToolStripMenuItem automaticMenu = new ToolStripMenuItem(Lang.get(Lang.AUTOMATIC));
@@ -227,6 +233,7 @@ namespace tFxPet2
 		        configurationToolStripMenuItem.DropDownItems.Add(m);
                 m = null;
 	        }
+            comprobarItemMenu(puertoMarcado);
         }
 
         /// <summary>
