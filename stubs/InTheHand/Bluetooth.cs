@@ -2,7 +2,6 @@
 // it. The devices are the device table's bt lines (Stubs.DeviceTable); pairing, renaming and the
 // serial service are written back to the line. Only the members MainForm calls are here.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using InTheHand.Net.Sockets;

@@ -27,7 +27,6 @@ namespace tFxPet2.Tests
                 using (App app = new App()) {
                     app.Click("firmwareToolStripMenuItem");
                     Assert.Equal(new[] { UPDATED }, app.Messages);
-                    app.Get<System.IO.Ports.SerialPort>("puertoSerie").Close();
                     AppInfo loaded = LoadedApplication();
                     Assert.Equal(2, loaded.id);
                     Assert.Equal(3, loaded.version);
@@ -61,7 +60,6 @@ namespace tFxPet2.Tests
                     using (App app = new App()) {
                         app.Click("firmwareToolStripMenuItem");
                         Assert.Equal(new[] { "Failed to update" }, app.Messages);
-                        app.Get<System.IO.Ports.SerialPort>("puertoSerie").Close();
                     }
                     RTComm comm = new RTComm();
                     comm.m_port.PortName = PORT;
