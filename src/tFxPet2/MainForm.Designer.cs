@@ -18,6 +18,7 @@ namespace tFxPet2
             {
                 components.Dispose();
             }
+            System.Runtime.InteropServices.Marshal.FreeCoTaskMem(fontData);
             base.Dispose(disposing);
         }
 

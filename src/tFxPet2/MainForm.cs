@@ -28,6 +28,9 @@ namespace tFxPet2
        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(MainForm));
        private FontFamily ff; 
        private Font font;
+       // Kept for the life of the form, as the private font reads them; the memory is freed in Dispose.
+       private IntPtr fontData;
+       private PrivateFontCollection pfc;
 
        [DllImport("gdi32.dll")]
        private static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [In] ref uint pcFonts);
@@ -40,15 +43,14 @@ namespace tFxPet2
        {
            byte[] fontArray = Resources.Eagle_Book;
            int dataLength = Resources.Eagle_Book.Length;
-           IntPtr ptrData = Marshal.AllocCoTaskMem(dataLength);
+           IntPtr ptrData = fontData = Marshal.AllocCoTaskMem(dataLength);
            Marshal.Copy(fontArray, 0, ptrData, dataLength);
            uint cFonts = 0;
            AddFontMemResourceEx(ptrData, (uint)fontArray.Length, IntPtr.Zero, ref cFonts);
-           PrivateFontCollection pfc = new PrivateFontCollection();
+           pfc = new PrivateFontCollection();
            //pass in the font to the PrivateFontCollection object
            pfc.AddMemoryFont(ptrData, dataLength);
 
-           Marshal.FreeCoTaskMem(ptrData);
            ff= pfc.Families[0];
            font = new Font(ff, 15,FontStyle.Bold);
        }
@@ -619,7 +621,7 @@ namespace tFxPet2
             
             Cursor = Cursors.WaitCursor;
             reset_boxes();
-	        if (configurationToolStripMenuItem.DropDownItems[0].Selected)
+	        if (((ToolStripMenuItem)configurationToolStripMenuItem.DropDownItems[0]).Checked)
 	        {
 		        string[] ports = RTComm.getSerialPorts();
 		        if (ports.Length == 0) {
@@ -852,14 +854,14 @@ namespace tFxPet2
 
         /// <summary>
         /// Slot 0, 1 or 2 as in phone_serialize. Item 0 of the port menu is the automatic entry.
-        /// When it is selected, ports are tried in order until one gives a final answer. Otherwise
+        /// When it is checked, ports are tried in order until one gives a final answer. Otherwise
         /// the checked port is used.
         /// </summary>
         public void do_write(int no)
         {
             int res = ERROR_UNKNOWN;
             Cursor = Cursors.WaitCursor;
-	        if(configurationToolStripMenuItem.DropDownItems[0].Selected)
+	        if(((ToolStripMenuItem)configurationToolStripMenuItem.DropDownItems[0]).Checked)
 	        {
 		        string[] ports = RTComm.getSerialPorts();
 		        if (ports.Length == 0) {
@@ -1276,6 +1278,7 @@ namespace tFxPet2
                     List<Device> ListofDevices = new List<Device>();
                     BluetoothClient client = new BluetoothClient();
                     BluetoothDeviceInfo[] arrayDispositivos = client.DiscoverDevices();
+                    client.Dispose();
                     // Con los dispositivos que hemos encontrado, buscamos el nuestro
                     foreach (BluetoothDeviceInfo d in arrayDispositivos)
                     {
@@ -1309,7 +1312,7 @@ namespace tFxPet2
                                                 labFxPetConnected.BackColor = Color.GreenYellow;
                                             });
 
-                                            comprobarItemMenu(arregloDePuertos[i].name);
+                                            Invoke((MethodInvoker)delegate() { comprobarItemMenu(arregloDePuertos[i].name); });
 
                                         }
                                     }
@@ -1333,11 +1336,14 @@ namespace tFxPet2
             {
               if (m.CheckState == CheckState.Checked)
               {
+                // The listener holds the port, so it lets it go for the test.
+                closeListener();
                 if (testPort(m.Text) == SUCCESS)
                 {
                     estaConectado = true;
                     general.intentosDeConexionPorBluetooth = 0;
                 }
+                openListener();
               }
             }
                           // The link is dropped only on the second consecutive failure. The first
@@ -1350,7 +1356,7 @@ namespace tFxPet2
                               {
                                   general.fxPetConectado = false;
                                   general.fxPetConectadoPor = general.tipoDeConexion.sinConectar;
-                                  comprobarItemMenu("");
+                                  Invoke((MethodInvoker)delegate() { comprobarItemMenu(""); });
                                   labFxPetConnected.BeginInvoke((MethodInvoker)delegate()
                                   {
                                       labFxPetConnected.Text = Lang.get(Lang.FX_PET_DISCONNECTED);
@@ -1455,8 +1461,14 @@ namespace tFxPet2
 
             }
             catch (Exception)
-            { }
-            closeListener();
+            {
+                Cursor = Cursors.Default;
+                MessageBox.Show(Lang.get(Lang.BT_PAIRING_ERROR), Lang.get(Lang.ERROR));
+            }
+            finally
+            {
+                openListener();
+            }
             if (!backgroundWorker1.IsBusy) backgroundWorker1.RunWorkerAsync();
         }
 
@@ -1580,7 +1592,7 @@ namespace tFxPet2
 	        reset_boxes();
             closeListener();
             try {
-                if (configurationToolStripMenuItem.DropDownItems[0].Selected)
+                if (((ToolStripMenuItem)configurationToolStripMenuItem.DropDownItems[0]).Checked)
                 {
                     string[] ports = RTComm.getSerialPorts();
                     if (ports.Length == 0) {
@@ -1627,8 +1639,9 @@ namespace tFxPet2
                     MessageBox.Show(Lang.get(Lang.ERROR_NO_READER), Lang.get(Lang.ERROR));
                 }
             } catch (Exception) {
+            } finally {
+                openListener();
             }
-            openListener();
             
 
             Cursor = Cursors.Default;
@@ -1833,7 +1846,6 @@ namespace tFxPet2
             {
 		        if (FRENCH_MODE && phone0_box.BackColor == DISABLED_COLOR) {
 			        MessageBox.Show("Numéro français requis !", Lang.get(Lang.ERROR), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-			        // This return skips openListener at the end of the method.
 			        return;
 		        }
 		        if (FRENCH_MODE && phone1_box.BackColor == DISABLED_COLOR) {
@@ -1852,7 +1864,10 @@ namespace tFxPet2
             }
             catch (Exception)
             {}
-            openListener();
+            finally
+            {
+                openListener();
+            }
         }
     }
 

@@ -186,15 +186,14 @@ namespace tFxPet2 {
 		}
 
         /// <summary>
-        /// Keeps only '0'-'9' and '@'-'Z'. The Equals checks compare a char with a string, so they
-        /// are always false; '*' and '\r' are dropped as well.
+        /// Keeps only '0'-'9', '@'-'Z', '*' and carriage return.
         /// </summary>
         public string limpia(string cadena) {
             int i = 0;
             string temp = "";
             
 			for (i = 0; i <= cadena.Length - 1; i++) {
-                if (cadena[i] > '/' & cadena[i] < ':' | cadena[i] > '?' & cadena[i] < '[' | cadena[i].Equals("*") | cadena[i].Equals("\r"))
+                if (cadena[i] > '/' & cadena[i] < ':' | cadena[i] > '?' & cadena[i] < '[' | cadena[i].Equals('*') | cadena[i].Equals('\r'))
 					temp += (cadena[i]).ToString();					
 			}
 
@@ -230,9 +229,10 @@ namespace tFxPet2 {
             
             // 1 vez el puerto esta abierto retornamos  
             try {
-                // If the same port is already open, it is reused. Otherwise a new SerialPort
-                // replaces m_port without closing the old one.
+                // If the same port is already open, it is reused. Otherwise the old one is closed
+                // and a new SerialPort replaces m_port.
                 if (m_port.IsOpen && pname.Equals(m_port.PortName)) return true;
+                m_port.Close();
             } catch (Exception) { throw; }
 
 			// nos creamos una serial y abrimos		

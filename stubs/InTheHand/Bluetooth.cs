@@ -37,8 +37,13 @@ namespace InTheHand.Net.Bluetooth
 
 namespace InTheHand.Net.Sockets
 {
-    public class BluetoothClient
+    public class BluetoothClient : IDisposable
     {
+        /// <summary>Nothing to release: the stand-in holds no socket.</summary>
+        public void Dispose()
+        {
+        }
+
         public BluetoothDeviceInfo[] DiscoverDevices()
         {
             return DeviceTable.Lines("bt").Where(fields => fields.Length == 7).Select(fields => new BluetoothDeviceInfo(fields)).ToArray();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -27,6 +28,19 @@ namespace tFxPet2.Tests
                     if (line != null) Assert.Equal(line, File.ReadAllText(Env.Table).Trim());
                 }
                 if (reader != null) reader.Dispose();
+            });
+        }
+
+        [Fact]
+        public void PairDevice_GivesThePortBackToTheListener()
+        {
+            Ui.Run(() => {
+                using (new Reader("usb", "/dev/ttyUSB93"))
+                using (App app = new App()) {
+                    app.Click("emparejarLectorToolStripMenuItem");
+                    Assert.Equal(new[] { "No bluetooth module found" }, app.Messages);
+                    Assert.True(app.Get<SerialPort>("puertoSerie").IsOpen);
+                }
             });
         }
 

@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO.Ports;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -34,7 +35,7 @@ namespace tFxPet2.Tests
         }
 
         [Fact]
-        public void WritePhones_WritesBothThenOnlyTheFilledSlot()
+        public void WritePhones_WritesBothThenOnlyTheFilledSlotThroughTheAutomaticPort()
         {
             Ui.Run(() => {
                 using (new Reader("usb", PORT, "--fdxb", FDXB)) {
@@ -48,6 +49,7 @@ namespace tFxPet2.Tests
                     using (App app = new App()) {
                         Assert.Equal(OWNER, app.Phone0);
                         Assert.Equal(VET, app.Phone1);
+                        app.Menu("configurationToolStripMenuItem").DropDownItems[0].PerformClick();
                         app.Get<TextBox>("phone0_box").Text = "112 #1";
                         app.Get<TextBox>("phone1_box").Text = "";
                         app.Click("write_both");
@@ -75,6 +77,7 @@ namespace tFxPet2.Tests
                     app.Click("write_both");
                     Assert.Equal("Bad value", app.Messages[1]);
                     Assert.Equal(Color.Red, owner.BackColor);
+                    Assert.True(app.Get<SerialPort>("puertoSerie").IsOpen);
 
                     MethodInfo keyPress = typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic);
                     foreach (TextBox box in new[] { owner, app.Get<TextBox>("phone1_box") }) {
