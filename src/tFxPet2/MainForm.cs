@@ -1572,7 +1572,7 @@ namespace tFxPet2
             }
             comm.close();
             if (!puertoSerie.IsOpen)
-                puertoSerie.Open();
+                openListener();
             
         }
 

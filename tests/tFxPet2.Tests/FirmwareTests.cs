@@ -35,6 +35,17 @@ namespace tFxPet2.Tests
         }
 
         [Fact]
+        public void FirmwareMenu_WithoutReader_ReportsTheFailure()
+        {
+            Ui.Run(() => {
+                using (App app = new App()) {
+                    app.Click("firmwareToolStripMenuItem");
+                    Assert.Equal(new[] { "Failed to update" }, app.Messages);
+                }
+            });
+        }
+
+        [Fact]
         public void OldApplication_IsUpdatedAtStartThenTheReadWorks()
         {
             Ui.Run(() => {
