@@ -24,7 +24,7 @@ namespace Stubs
         {
             if (!File.Exists(FilePath)) return new List<string[]>();
             return File.ReadAllLines(FilePath)
-                .Select(line => line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(Fields)
                 .Where(fields => fields.Length > 0 && fields[0] == kind)
                 .ToList();
         }
@@ -34,13 +34,18 @@ namespace Stubs
         {
             string[] lines = File.ReadAllLines(FilePath);
             for (int i = 0; i < lines.Length; i++) {
-                string[] fields = lines[i].Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] fields = Fields(lines[i]);
                 if (fields.Length == 7 && fields[0] == "bt" && fields[1] == address) {
                     fields[field] = value;
                     lines[i] = string.Join(" ", fields);
                 }
             }
             File.WriteAllLines(FilePath, lines);
+        }
+
+        private static string[] Fields(string line)
+        {
+            return line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
         }
     }
 }
