@@ -42,14 +42,13 @@ namespace tFxPet2
        private void loadFont()
        {
            byte[] fontArray = Resources.Eagle_Book;
-           int dataLength = Resources.Eagle_Book.Length;
-           IntPtr ptrData = fontData = Marshal.AllocCoTaskMem(dataLength);
-           Marshal.Copy(fontArray, 0, ptrData, dataLength);
+           fontData = Marshal.AllocCoTaskMem(fontArray.Length);
+           Marshal.Copy(fontArray, 0, fontData, fontArray.Length);
            uint cFonts = 0;
-           AddFontMemResourceEx(ptrData, (uint)fontArray.Length, IntPtr.Zero, ref cFonts);
+           AddFontMemResourceEx(fontData, (uint)fontArray.Length, IntPtr.Zero, ref cFonts);
            pfc = new PrivateFontCollection();
            //pass in the font to the PrivateFontCollection object
-           pfc.AddMemoryFont(ptrData, dataLength);
+           pfc.AddMemoryFont(fontData, fontArray.Length);
 
            ff= pfc.Families[0];
            font = new Font(ff, 15,FontStyle.Bold);
@@ -175,7 +174,6 @@ namespace tFxPet2
                 phone1_box.Location = phone1_prefix.Location;
                 phone1_box.Width += phone1_prefix.Width;
             }
-            ini = null;
 
 	    }
 
@@ -212,8 +210,7 @@ namespace tFxPet2
         /// </summary>
         private void update_MenuDePuertosSeries()
         {
-	        string[] arr;
-	        arr = RTComm.getSerialPorts();
+	        string[] arr = RTComm.getSerialPorts();
             // The checked port stays checked when the menu is rebuilt.
             string puertoMarcado = "";
             foreach (ToolStripMenuItem m in configurationToolStripMenuItem.DropDownItems)
@@ -233,7 +230,6 @@ namespace tFxPet2
                 m.Tag = s;
                 m.Click += new EventHandler(menu_Click);
 		        configurationToolStripMenuItem.DropDownItems.Add(m);
-                m = null;
 	        }
             comprobarItemMenu(puertoMarcado);
         }
@@ -260,7 +256,6 @@ namespace tFxPet2
 		 
 	        IniFile ini = new IniFile(Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "fxPetPhone.ini"));
             ini.IniWriteValue("General", "Serial", s);
-            ini = null;
 
         }
 
@@ -337,7 +332,6 @@ namespace tFxPet2
 
             IniFile ini = new IniFile(Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "fxPetPhone.ini"));
             ini.IniWriteValue("General", "Cultura", language);
-            ini = null;
 
 
 
@@ -523,8 +517,7 @@ namespace tFxPet2
             log.Error("send_read_on");
 	        int res = ERROR_UNKNOWN;
 	        RTComm comm = new RTComm();
-	        bool b = comm.open(pname);
-	        if (!b) {
+	        if (!comm.open(pname)) {
                 return ERROR_OPENING_PORT;
 	        }
 	        if (!comm.ping(TORSAVIK_APPICATION_ID)) {
@@ -760,8 +753,7 @@ namespace tFxPet2
 	        // The default result is "no transponder". Only a READY_TO_WRITE reply changes it.
 	        int res = ERROR_NO_TRANSPONDER_FOUND;
 	        RTComm comm = new RTComm();
-	        bool b = comm.open(pname);
-	        if (!b) {
+	        if (!comm.open(pname)) {
 		        return ERROR_OPENING_PORT;
 	        }
 	        if (!comm.ping(TORSAVIK_APPICATION_ID)) {
@@ -829,8 +821,7 @@ namespace tFxPet2
 	        int res = ERROR_NO_TRANSPONDER_FOUND;
 	        RTComm comm = new RTComm();
 	        try {
-		        bool b = comm.open(pname);
-		        if (!b) {
+		        if (!comm.open(pname)) {
 			        return ERROR_OPENING_PORT;
 		        }                       
 		        if (!comm.ping(TORSAVIK_APPICATION_ID)) {
@@ -1010,7 +1001,6 @@ namespace tFxPet2
                     }
                     IniFile ini = new IniFile(Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "fxPetPhone.ini"));
                     ini.IniWriteValue("General", "Serial", puertoCOM);
-                    ini = null;
                     // Abrimos el listener
                     // Si teníamos abierto el puerto lo debemos cerrar y volver a abrir
                     if (puertoSerie != null)
@@ -1444,8 +1434,7 @@ namespace tFxPet2
                     {
                         device.DeviceName = "RT100-V8";
                         device.Update();
-                        bool enableService = true;
-                        device.SetServiceState(BluetoothService.SerialPort, enableService, true);
+                        device.SetServiceState(BluetoothService.SerialPort, true, true);
                         Cursor = Cursors.Default;
                         MessageBox.Show(Lang.get(Lang.BT_OK), Lang.get(Lang.SUCCESS));
                         return;
@@ -1482,7 +1471,6 @@ namespace tFxPet2
 
             formHelp formul = new formHelp();
             formul.ShowDialog();
-            formul = null;
         }
 
         private void version10ToolStripMenuItem_Click(object sender, EventArgs e)
