@@ -356,7 +356,7 @@ namespace tFxPet2 {
         public static String[] getNames() {
             string[] names = new string[Languages.Count];
             for (int i = 0; i < Languages.Count; i++) {
-                names[i] = Languages[i][0];
+                names[i] = Languages[i][NAME];
             }
             return names;
         }

@@ -371,7 +371,7 @@ namespace tFxPet2
                 phone0_prefix.Text = p0.Substring(0, 7);
                 phone0_box.Text = p0.Substring(7, 9);
                 phone1_prefix.Text = p1.Substring(0, 7);
-                phone1_box.Text = p1.ToString().Substring(7, 9);
+                phone1_box.Text = p1.Substring(7, 9);
                 // The grey colour DISABLED_COLOR is how the write handlers know a number is not
                 // French.
                 phone0_box.BackColor = (phone0_prefix.Text == "   +330") ? Color.White : DISABLED_COLOR;
@@ -597,7 +597,7 @@ namespace tFxPet2
 			        res = ERROR_UNEXPECTED_ANSWER;
 		        }
 	        } catch (Exception e) {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
+                Debug.WriteLine(e.StackTrace);
 	        }
 	        comm.close();
 	        return res;
@@ -679,7 +679,7 @@ namespace tFxPet2
 		        MessageBox.Show("Numéro français requis !", Lang.get(Lang.ERROR));
 		        return;
 	        }
-	        if (check_phone(phone0_box) != MainForm.SUCCESS) {
+	        if (check_phone(phone0_box) != SUCCESS) {
 		        MessageBox.Show(Lang.get(Lang.BAD_VALUE), Lang.get(Lang.ERROR));
 		        return;
 	        }
@@ -692,7 +692,7 @@ namespace tFxPet2
 		        MessageBox.Show("Numéro français requis !", Lang.get(Lang.ERROR));
 		        return;
 	        }
-	        if (check_phone(phone1_box) != MainForm.SUCCESS) {
+	        if (check_phone(phone1_box) != SUCCESS) {
 		        MessageBox.Show(Lang.get(Lang.BAD_VALUE),Lang.get(Lang.ERROR));
 		        return;
 	        }
@@ -788,7 +788,7 @@ namespace tFxPet2
                 }
 	        } catch (Exception e) 
             {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
+                Debug.WriteLine(e.StackTrace);
 	        }
 	        comm.close();
 	        return res;
@@ -836,7 +836,7 @@ namespace tFxPet2
 		        comm.close();
 		        return SUCCESS;
 	        } catch (Exception e) {
-                System.Diagnostics.Debug.WriteLine(e.StackTrace);
+                Debug.WriteLine(e.StackTrace);
 	        } finally {
 		        comm.close();
 	        }
@@ -1061,9 +1061,9 @@ namespace tFxPet2
         }
         if (!cadenaPuerto.Equals(""))
             {
-                puertoSerie = new System.IO.Ports.SerialPort(cadenaPuerto, 9600, System.IO.Ports.Parity.None, 8, StopBits.One);
+                puertoSerie = new SerialPort(cadenaPuerto, 9600, Parity.None, 8, StopBits.One);
                 puertoSerie.ReadTimeout=2000;
-                puertoSerie.DataReceived += new System.IO.Ports.SerialDataReceivedEventHandler(port_OnReceiveData);
+                puertoSerie.DataReceived += new SerialDataReceivedEventHandler(port_OnReceiveData);
             }
          try{
             puertoSerie.Open();
@@ -1684,10 +1684,10 @@ namespace tFxPet2
             int indice = 0;
             string salida = "";
             
-            for (indice = 0; ((indice <= (cadena.Length - 1)) && (cadena.Length != 0)); indice++)
+            for (indice = 0; indice <= cadena.Length - 1; indice++)
             {
 
-                if (((((cadena[indice] > '/') & (cadena[indice] < ':')) == true) || (((cadena[indice] > '?') & (cadena[indice] < '[')) == true) || (cadena[indice].Equals('*') == true) || (cadena[indice].Equals('\r') == true)))
+                if ((cadena[indice] > '/' & cadena[indice] < ':') || (cadena[indice] > '?' & cadena[indice] < '[') || cadena[indice].Equals('*') || cadena[indice].Equals('\r'))
                     salida += cadena[indice].ToString();
 
             }
@@ -1840,7 +1840,7 @@ namespace tFxPet2
 			        MessageBox.Show("Numéro français requis !", Lang.get(Lang.ERROR), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			        return;
 		        }
-		        if (check_values() != MainForm.SUCCESS) {
+		        if (check_values() != SUCCESS) {
 			        MessageBox.Show(Lang.get(Lang.BAD_VALUE), Lang.get(Lang.ERROR), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 			        return;
 		        }

@@ -51,7 +51,7 @@ namespace tFxPet2 {
                         // PortInfo objects are cached by port number in a static table, so
                         // repeated scans return the same instances. A Hashtable returns null for a
                         // missing key instead of throwing.
-                        PortInfo portInfo = (PortInfo)(m_ports[port]);
+                        PortInfo portInfo = (PortInfo)m_ports[port];
                         if (portInfo == null) {
                             portInfo = new PortInfo();
                             portInfo.caption = "COM" + sport + " (USB)";
@@ -194,7 +194,7 @@ namespace tFxPet2 {
             
 			for (i = 0; i <= cadena.Length - 1; i++) {
                 if (cadena[i] > '/' & cadena[i] < ':' | cadena[i] > '?' & cadena[i] < '[' | cadena[i].Equals('*') | cadena[i].Equals('\r'))
-					temp += (cadena[i]).ToString();					
+					temp += cadena[i].ToString();					
 			}
 
 			return temp;
